@@ -57,7 +57,7 @@ public class MovementShark : MonoBehaviour {
 			else if(this.transform.position.x<flashy.transform.position.x){
 				this.transform.rotation = Quaternion.Slerp(transform.localRotation, Quaternion.AngleAxis(rot_z, Vector3.forward), Time.deltaTime*200f);
 			}
-            this.transform.position = Vector3.MoveTowards(transform.position, target, Time.deltaTime*(speed));
+            this.transform.position = Vector3.MoveTowards(transform.position, target, Time.deltaTime*speed);
         }
 	}
 

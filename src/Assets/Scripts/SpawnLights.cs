@@ -15,7 +15,7 @@ public class SpawnLights : MonoBehaviour {
 
         while (true){
                 bonusLightsWait = Random.Range(4f, 7f);
-                Vector3 spawnPosition = new Vector3(Random.Range(-8f, 8f), (6), 0f);
+                Vector3 spawnPosition = new Vector3(Random.Range(-8f, 8f), 6, 0f);
                 Quaternion spawnRotation = Quaternion.Euler(180, 0, 0);
                 Instantiate(bonusLight, spawnPosition, spawnRotation);
                 yield return new WaitForSeconds(bonusLightsWait);
