@@ -133,10 +133,9 @@ public class GameLogics : MonoBehaviour {
         }
     }
 
-    private void SetHighscore(int myHighscore)
+    private void SetHighscore(int value)
     {
         string key = "highscore";
-        int value = myHighscore;
 
         if (PlayerPrefs.HasKey(key))
         {

@@ -35,8 +35,7 @@ public class MovementFlashy : MonoBehaviour
                 target = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 target.z = transform.position.z;
 
-                Vector3 worldpostemp = new Vector3(Input.mousePosition.x, Input.mousePosition.y, -0.5f);
-                lookPos = Camera.main.ScreenToWorldPoint(worldpostemp);
+                lookPos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, -0.5f));
 
                 lookPos = lookPos - transform.position;
 

@@ -43,8 +43,6 @@ public class MovementShark : MonoBehaviour {
             transform.position = new Vector3(transform.position.x, transform.position.y, 0f);
         }
 
-       		Vector3 target = flashy.position;
-		
 		Vector3 diff = this.gameObject.transform.position- flashy.position;
 
 		if(diff!=Vector3.zero && TurnLightOnOff.IsLightOn == true && GameOver.IsGameOver == false){
@@ -57,7 +55,7 @@ public class MovementShark : MonoBehaviour {
 			else if(this.transform.position.x<flashy.transform.position.x){
 				this.transform.rotation = Quaternion.Slerp(transform.localRotation, Quaternion.AngleAxis(rot_z, Vector3.forward), Time.deltaTime*200f);
 			}
-            this.transform.position = Vector3.MoveTowards(transform.position, target, Time.deltaTime*speed);
+            this.transform.position = Vector3.MoveTowards(transform.position, flashy.position, Time.deltaTime*speed);
         }
 	}
 
@@ -74,13 +72,11 @@ public class MovementShark : MonoBehaviour {
         side = Random.Range(1, 3);
         if (side == 1)
         {
-            Vector3 destination = new Vector3(-45, 0, 0);
-            transform.position = destination;
+            transform.position = new Vector3(-45, 0, 0);
         }
         else
         {
-            Vector3 destination = new Vector3(45, 0, 0);
-            transform.position = destination;
+            transform.position = new Vector3(45, 0, 0);
         }
     }
 }
