@@ -49,8 +49,8 @@ public class MovementShark : MonoBehaviour {
 			float rot_z = Mathf.Atan2 (-diff.y, -diff.x) * Mathf.Rad2Deg;
 			if(this.transform.position.x>flashy.transform.position.x){
 
-				Quaternion target1 = Quaternion.Euler(new Vector3(180, 0, -rot_z));
-				this.transform.rotation=Quaternion.Slerp(transform.localRotation,target1,Time.deltaTime*200);
+				Quaternion targetRotation = Quaternion.Euler(new Vector3(180, 0, -rot_z));
+				this.transform.rotation=Quaternion.Slerp(transform.localRotation,targetRotation,Time.deltaTime*200);
 			}
 			else if(this.transform.position.x<flashy.transform.position.x){
 				this.transform.rotation = Quaternion.Slerp(transform.localRotation, Quaternion.AngleAxis(rot_z, Vector3.forward), Time.deltaTime*200f);
